@@ -1,0 +1,12 @@
+namespace FatSheepXboxGameLibrary
+{
+    /// <summary>
+    /// Kinds of sound effect.
+    /// </summary>
+    public enum EffectType
+    {
+        grass,
+        wood,
+        wool,
+    }
+}

@@ -1,0 +1,23 @@
+namespace FatSheepXboxGameLibrary
+{
+    /// <summary>
+    /// Road blocks and level entrances are map tiles.
+    /// </summary>
+    public enum TileType
+    {
+        Ground,
+        Hole,
+        Wall,
+        Fence,
+        NorthCliff,
+        Hedge,
+        Thorn_Hedge,
+        Grass,
+        Road,
+        Level,
+        Cave,
+        Staff,
+        RoadBlock,
+        Pin,
+    }
+}
