@@ -14,5 +14,12 @@ namespace FatSheepXboxGameLibrary
         EATING,  // being eaten by a snail
         SQUISHED, // squished by a trap but not dead
         EATEN, // eaten by a snail and found dead inside the snail
+        Carry, // carry a sheep
+
+        // The game's names for the same actions.
+        Idle = IDLE,
+        Move = MOVING,
+        Call = CALLING,
+        Attack = ATTACKING,
     }
 }

@@ -19,5 +19,7 @@ namespace FatSheepXboxGameLibrary
         Staff,
         RoadBlock,
         Pin,
+
+        LevelMarker = Level, // the game's name for a level entrance
     }
 }

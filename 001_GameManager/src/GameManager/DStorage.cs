@@ -21,7 +21,7 @@ namespace GameManager
         public bool isFinished = false;
         public bool isSaving = false;
         public bool isLoading = false;
-        public SaveGameData saveData = null;
+        public SaveGameData saveData = new SaveGameData();
         StorageDevice device = null;
 
         public DStorage()

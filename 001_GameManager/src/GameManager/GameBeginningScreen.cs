@@ -4,7 +4,6 @@ using FatSheep;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Content;
@@ -179,6 +178,29 @@ namespace GameManager
             return rec.Center.X - stringWidth;
         }
 
+        /// <summary>
+        /// The story starts at the middle of the screen and is drawn line by line from center,
+        /// which Update moves up. Scrolling is done once the last line has passed scrollLimit.
+        /// </summary>
+        public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
+        {
+            if (!centerSet)
+            {
+                center = new Vector2(viewPort.TitleSafeArea.Center.X, viewPort.TitleSafeArea.Center.Y);
+                centerSet = true;
+            }
+
+            Vector2 position = center;
+            foreach (string line in introText)
+            {
+                position.X = getCenterXTextPos(line, font, FONT_SCALE, viewPort.TitleSafeArea);
+                spriteBatch.DrawString(font, line, position, Color.Orange, 0f, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0f);
+                position.Y += font.LineSpacing * FONT_SCALE;
+            }
+
+            if (position.Y < scrollLimit)
+                doneScrolling = true;
+        }
 
     }
 }

@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.GamerServices;
 namespace GameManager
 {
     public enum ScreenType { SplashScreen, Menu, Submenu }
-    public enum TransitionType { Fade, SlideLeft, SlideRight, SlideDown, SlideUp, ShrinkVertical, ShrinkHorizontal }
+    public enum TransitionType { Fade, SlideLeft, SlideRight, SlideDown, SlideUp, ShrinkVertical, ShrinkHorizontal, None, FadeInFadeOut = Fade }
     /// <summary>
     /// Lifecycle of a screen: TransitionOn, then Active, then TransitionOff, then Hidden.
     /// </summary>

@@ -1,0 +1,58 @@
+using GameManager;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Xunit;
+
+namespace FatSheep.Tests
+{
+    public class DStorageTests
+    {
+        [Fact]
+        public void SavesAndLoadsBackThroughTheStorageDevice()
+        {
+            GameRun.Reset();
+            Guide.ShowSignIn(1, false);
+            DStorage storage = new DStorage();
+            SaveGameData data = new SaveGameData { totalSheepRescued = 7, rescuedInLevels = new[] { 3, 0, 2 }, showWorldIntro = true };
+
+            storage.SaveGame(data, PlayerIndex.One);
+            Assert.True(storage.isFinished && storage.isSuccessful);
+            Assert.Equal("Finished Saving.", storage.infoText);
+
+            DStorage other = new DStorage();
+            other.LoadGame(PlayerIndex.One);
+            Assert.True(other.isFinished && other.isSuccessful);
+            Assert.Equal(7, other.saveData.totalSheepRescued);
+            Assert.Equal(new[] { 3, 0, 2 }, other.saveData.rescuedInLevels);
+            Assert.True(other.saveData.showWorldIntro);
+        }
+
+        [Fact]
+        public void NotSignedInAsksForSignInThenTheNextCallSaves()
+        {
+            GameRun.Reset();
+            DStorage storage = new DStorage();
+
+            storage.SaveGame(new SaveGameData(), PlayerIndex.One);
+            Assert.True(storage.isFinished);
+            Assert.False(storage.isSuccessful);
+            Assert.Equal("Try again after signing in.", storage.infoText);
+
+            storage.SaveGame(new SaveGameData(), PlayerIndex.One);
+            Assert.True(storage.isSuccessful);
+        }
+
+        [Fact]
+        public void LoadWithNoSaveFails()
+        {
+            GameRun.Reset();
+            Guide.ShowSignIn(1, false);
+            DStorage storage = new DStorage();
+
+            storage.LoadGame(PlayerIndex.One);
+            Assert.True(storage.isFinished);
+            Assert.False(storage.isSuccessful);
+            Assert.Equal("No save found.", storage.infoText);
+        }
+    }
+}
