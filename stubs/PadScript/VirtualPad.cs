@@ -1,6 +1,6 @@
 // Stand-in for a gamepad: these machines have none, and the game reads only GamePad. This attaches
 // an SDL virtual game controller in the game's own process (after the game's SDL is up) and sets
-// its buttons and left stick; MonoGame reads it as the next free pad, from the next frame on.
+// its buttons and left stick; MonoGame reads it as the next free pad, from the next update on.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -18,6 +18,7 @@ namespace PadScript
         [DllImport(Sdl)] private static extern IntPtr SDL_JoystickOpen(int deviceIndex);
         [DllImport(Sdl)] private static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport(Sdl)] private static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+        [DllImport(Sdl)] private static extern void SDL_JoystickUpdate();
 
         private const int GameControllerType = 2;
         private const string Mapping = ",Virtual Pad,a:b0,b:b1,x:b2,y:b3,back:b4,guide:b5,start:b6,leftstick:b7,rightstick:b8,leftshoulder:b9,rightshoulder:b10,dpup:b11,dpdown:b12,dpleft:b13,dpright:b14,leftx:a0,lefty:a1,rightx:a2,righty:a3,lefttrigger:a4,righttrigger:a5,";
@@ -61,6 +62,8 @@ namespace PadScript
                 SDL_JoystickSetVirtualAxis(joystick, stick.Axis, down ? stick.Value : (short)0);
             else
                 throw new ArgumentException("No such button: " + name);
+            // Applied now, not at SDL's next event pump: a slow frame runs several updates at once.
+            SDL_JoystickUpdate();
         }
     }
 }

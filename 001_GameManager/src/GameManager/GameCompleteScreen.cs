@@ -145,9 +145,9 @@ namespace GameManager
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, string str, Vector2 pos, float scale)
         {
             // The black copy is offset by twice the scale, 4 px at scale 2, to act as a drop
-            // shadow drawn before the orange text.
+            // shadow drawn before the text in the flashing title colour.
             sb.DrawString(f, str, new Vector2(pos.X + (scale * 2), pos.Y + (scale * 2)), Color.Black, 0f, Vector2.Zero, scale, SpriteEffects.None, 0f);
-            sb.DrawString(f, str, pos, Color.Orange, 0f, Vector2.Zero, scale, SpriteEffects.None, 0f);
+            sb.DrawString(f, str, pos, titleColor, 0f, Vector2.Zero, scale, SpriteEffects.None, 0f);
         }
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
