@@ -27,9 +27,13 @@ namespace PadScript
         /// </summary>
         public int Frame { get; private set; }
 
-        public ScriptPlayer(Game game, IList<string> lines) : base(game)
+        /// <summary>
+        /// Plays lines on pad, or on a new virtual pad when pad is null.
+        /// </summary>
+        public ScriptPlayer(Game game, IList<string> lines, VirtualPad pad = null) : base(game)
         {
             this.lines = lines;
+            Pad = pad;
             // Drawn after everything else, so a picture holds the whole frame.
             DrawOrder = int.MaxValue;
             UpdateOrder = int.MaxValue;
@@ -37,7 +41,8 @@ namespace PadScript
 
         public override void Initialize()
         {
-            Pad = new VirtualPad();
+            if (Pad == null)
+                Pad = new VirtualPad();
             base.Initialize();
         }
 

@@ -1,7 +1,9 @@
 using System.Reflection;
 using FatSheep;
+using FatSheepXboxGameLibrary;
 using GameManager;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using PadScript;
 using Xunit;
@@ -17,10 +19,15 @@ namespace FatSheep.Tests
     class GameRun : ScriptPlayer
     {
         private readonly Dictionary<string, Action> checks;
-        public int ChecksRun;
+        public readonly HashSet<string> ChecksRun = new HashSet<string>();
+
+        /// <summary>
+        /// The pad stays attached from one game to the next, as pad One.
+        /// </summary>
+        private static VirtualPad pad;
 
         private GameRun(Game game, string script, Dictionary<string, Action> checks)
-            : base(game, Expand(script))
+            : base(game, Expand(script), pad)
         {
             this.checks = checks;
         }
@@ -37,7 +44,7 @@ namespace FatSheep.Tests
             if (verb == "check")
             {
                 checks[argument]();
-                ChecksRun++;
+                ChecksRun.Add(argument);
             }
             else
                 base.Run(verb, argument);
@@ -57,27 +64,68 @@ namespace FatSheep.Tests
             return home;
         }
 
+        public static Game1 Running;
+
         /// <summary>
-        /// Plays the script from the game's start and checks that every check ran.
+        /// Finished games are kept: a collected one would unload the next game's shared state from
+        /// the finalizer thread.
         /// </summary>
-        public static void Play(string script, params (string Name, Action Check)[] checks)
+        private static readonly List<Game1> finished = new List<Game1>();
+
+        /// <summary>
+        /// SDL and OpenGL want every game of the process on one thread.
+        /// </summary>
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> gameThread = StartGameThread();
+
+        private static System.Collections.Concurrent.BlockingCollection<Action> StartGameThread()
         {
-            Reset();
-            using (Game1 game = new Game1())
-            {
-                GameRun run = new GameRun(game, script, checks.ToDictionary(c => c.Name, c => c.Check));
-                game.Components.Add(run);
-                game.Run();
-                Assert.Equal(checks.Length, run.ChecksRun);
-            }
+            var work = new System.Collections.Concurrent.BlockingCollection<Action>();
+            new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true }.Start();
+            return work;
         }
 
         /// <summary>
-        /// Runs body inside a started game, where the content and the graphics device are up.
+        /// Plays the script from the game's start and checks that every check ran.
         /// </summary>
-        public static void Inside(Action body)
+        public static GameRun Play(string script, params (string Name, Action Check)[] checks)
         {
-            Play("wait 1\ncheck body", ("body", body));
+            Reset();
+            GameRun run = null;
+            System.Runtime.ExceptionServices.ExceptionDispatchInfo failure = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                gameThread.Add(() =>
+                {
+                    try
+                    {
+                        Running = new Game1();
+                        finished.Add(Running);
+                        run = new GameRun(Running, script, checks.ToDictionary(c => c.Name, c => c.Check));
+                        Running.Components.Add(run);
+                        // Not disposed: MonoGame cannot start another game in this process after that.
+                        Running.Run();
+                    }
+                    catch (Exception e)
+                    {
+                        failure = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e);
+                    }
+                    pad = run?.Pad ?? pad;
+                    done.Set();
+                });
+                done.Wait();
+            }
+            failure?.Throw();
+            Assert.Equal(checks.Select(c => c.Name).OrderBy(n => n), run.ChecksRun.OrderBy(n => n));
+            return run;
+        }
+
+        /// <summary>
+        /// Runs body inside a started game, where the content, the sound bank and the graphics
+        /// device are up.
+        /// </summary>
+        public static void Inside(Action<ContentManager> body)
+        {
+            Play("wait 1\ncheck body", ("body", () => body(Running.Content)));
         }
     }
 
@@ -101,9 +149,37 @@ namespace FatSheep.Tests
             get { return Static<List<IScreen>>(typeof(global::GameManager.GameManager), "currentScreens"); }
         }
 
+        public static Session Session
+        {
+            get { return global::GameManager.GameManager.session; }
+        }
+
         public static Player Player
         {
-            get { return Field<Player>(global::GameManager.GameManager.session, "player"); }
+            get { return Field<Player>(Session, "player"); }
+        }
+
+        public static World World
+        {
+            get { return Field<World>(Session, "world"); }
+        }
+
+        public static Level Level
+        {
+            get { return Field<Level>(Session, "level"); }
+        }
+
+        public static global::GameManager.GameManager Manager
+        {
+            get { return GameRun.Running.Components.OfType<global::GameManager.GameManager>().Single(); }
+        }
+
+        /// <summary>
+        /// The screen of that type now shown, or null.
+        /// </summary>
+        public static T Shown<T>() where T : class, IScreen
+        {
+            return Screens.OfType<T>().LastOrDefault();
         }
     }
 }
