@@ -43,6 +43,24 @@ namespace FatSheep.Tests
         }
 
         [Fact]
+        public void ADeviceThatWentAwayIsDroppedAndTheNextSaveChoosesAgain()
+        {
+            string home = GameRun.Reset();
+            Guide.ShowSignIn(1, false);
+            DStorage storage = new DStorage();
+            storage.SaveGame(new SaveGameData(), PlayerIndex.One);
+            Directory.Delete(Path.Combine(home, "SavedGames"), true);
+
+            storage.SaveGame(new SaveGameData(), PlayerIndex.One);
+            Assert.True(storage.isFinished);
+            Assert.False(storage.isSuccessful);
+            Assert.Equal("Device is not connected.", storage.infoText);
+
+            storage.SaveGame(new SaveGameData(), PlayerIndex.One);
+            Assert.True(storage.isSuccessful);
+        }
+
+        [Fact]
         public void LoadWithNoSaveFails()
         {
             GameRun.Reset();
