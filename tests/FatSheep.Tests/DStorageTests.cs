@@ -61,6 +61,35 @@ namespace FatSheep.Tests
         }
 
         [Fact]
+        public void ASaveThatCannotBeWrittenOrReadFailsAndTheNextCallRuns()
+        {
+            string home = GameRun.Reset();
+            Guide.ShowSignIn(1, false);
+            string file = Path.Combine(home, "SavedGames", "FatSheep Save Data", "fatsheepsave.sav");
+            Directory.CreateDirectory(file);
+            DStorage storage = new DStorage();
+
+            storage.SaveGame(new SaveGameData { totalSheepRescued = 4 }, PlayerIndex.One);
+            Assert.True(storage.isFinished);
+            Assert.False(storage.isSuccessful);
+            Assert.Equal("Unable to save.", storage.infoText);
+
+            Directory.Delete(file);
+            File.WriteAllText(file, "<SaveGameData><totalSheep");
+            storage.LoadGame(PlayerIndex.One);
+            Assert.True(storage.isFinished);
+            Assert.False(storage.isSuccessful);
+            Assert.Equal("Unable to load.", storage.infoText);
+            Assert.Equal(4, storage.saveData.totalSheepRescued);
+
+            storage.SaveGame(new SaveGameData { totalSheepRescued = 6 }, PlayerIndex.One);
+            Assert.True(storage.isSuccessful);
+            storage.LoadGame(PlayerIndex.One);
+            Assert.True(storage.isSuccessful);
+            Assert.Equal(6, storage.saveData.totalSheepRescued);
+        }
+
+        [Fact]
         public void LoadWithNoSaveFails()
         {
             GameRun.Reset();

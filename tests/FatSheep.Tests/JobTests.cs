@@ -329,7 +329,7 @@ namespace FatSheep.Tests
                 ("save", () =>
                 {
                     Guide.ShowSignIn(1, false);
-                    Manager.storage.SaveGame(new SaveGameData { totalSheepRescued = 13, rescuedInLevels = new[] { 3, 2, 3, 2, 3, 0 }, showWorldIntro = true, showLevelIntro = true, showRoadBlockIntro = true }, PlayerIndex.One);
+                    Manager.storage.SaveGame(new SaveGameData { playerPosition = new Vector2(150, 450), totalSheepRescued = 13, rescuedInLevels = new[] { 3, 2, 3, 2, 3, 0 }, showWorldIntro = true, showLevelIntro = true, showRoadBlockIntro = true }, PlayerIndex.One);
                 }),
                 ("grass", () =>
                 {

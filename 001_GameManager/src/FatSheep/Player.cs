@@ -234,9 +234,6 @@ namespace FatSheep
                     case Direction.North: // North
                         staffSprite.PlayAnimation("atkNorth");
                         break;
-                    // NorthEast uses the south swing; directions without a case, such as East,
-                    // fall to atkEast.
-                    case Direction.NorthEast:
                     case Direction.South: // South
                         staffSprite.PlayAnimation("atkSouth");
                         break;
@@ -245,6 +242,9 @@ namespace FatSheep
                     case Direction.SouthWest:
                         staffSprite.PlayAnimation("atkWest");
                         break;
+                    // NorthEast, like NorthWest, takes the side swing; directions without a case,
+                    // such as East, fall to atkEast too.
+                    case Direction.NorthEast:
                     default:
                         staffSprite.PlayAnimation("atkEast");
                         break;

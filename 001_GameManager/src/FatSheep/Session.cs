@@ -156,8 +156,7 @@ namespace FatSheep
             world.Load(content);
 
             //spawn the player
-            player.Spawn(new Vector2(world.PlayerSpawn.X * world.TileSize.X,
-                                     world.PlayerSpawn.Y * world.TileSize.Y));   
+            player.Spawn(saveData.playerPosition);
             
             //set up the level HUD
             hud.SetWorldData(saveData.totalSheepRescued, world.Wolves.Count, saveData.playerPosition);
@@ -708,6 +707,7 @@ namespace FatSheep
                 else if (world.GetTileTypeAt(playerTilePosition) == TileType.LevelMarker)
                 {
                     showLevelPrompt = true;
+                    roadBlockIndex = -1;
 
                     if (gamePadState.IsButtonDown(Buttons.X) && !previousGamePadState.IsButtonDown(Buttons.X))
                     {

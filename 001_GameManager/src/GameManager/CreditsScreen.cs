@@ -133,11 +133,10 @@ namespace GameManager
         {
             Vector2 origin = new Vector2(viewPort.TitleSafeArea.Left, viewPort.TitleSafeArea.Top);
 
-            // The title is right-aligned, but it is measured at FONT_SCALE and drawn at 2.0. The
-            // wider drawn text can therefore run past the right edge of the safe area.
+            // The title is right-aligned, measured at the 2.0 it is drawn at.
             if (title != "")
             {
-                origin.X = viewPort.TitleSafeArea.Right - font.MeasureString(title).X * FONT_SCALE;
+                origin.X = viewPort.TitleSafeArea.Right - font.MeasureString(title).X * 2.0f;
                 DrawStringDouble(spriteBatch, font, title, origin, 2.0f);
             }
 
@@ -146,12 +145,12 @@ namespace GameManager
             float height = (float)viewPort.Height / 100f;
 
             //Add credits
-            origin.X = getCenterXTextPos("Design, Programming, Art, and Audio", font, 2, viewPort.TitleSafeArea);
+            origin.X = getCenterXTextPos("Design, Programming, Art, and Audio", font, FONT_SCALE, viewPort.TitleSafeArea);
             // Credits start at 30% of the viewport height, which is 216px at 720p.
             origin.Y = height * 30;
             DrawStringDouble(spriteBatch, font, "Design, Programming, Art, and Audio", origin, FONT_SCALE);
 
-            origin.X = getCenterXTextPos("By Jordan Avery", font, 2, viewPort.TitleSafeArea);
+            origin.X = getCenterXTextPos("By Jordan Avery", font, FONT_SCALE, viewPort.TitleSafeArea);
             origin.Y += font.LineSpacing * FONT_SCALE;
             DrawStringDouble(spriteBatch, font, "By Jordan Avery", origin, FONT_SCALE);
 

@@ -96,7 +96,9 @@ namespace GameManager
         {
             // Since this is only using one iasyncresult, use a method group.
             // Otherwise, a method group and a lambda are probably best.
-            object state = "Get FatSheep Save Data";
+            // The device travels as the state, so a device change while the open is pending does
+            // not leave the callback without one.
+            object state = device;
             device.BeginOpenContainer("FatSheep Save Data",
                 GetSaveContainer, state);
         }
@@ -104,14 +106,14 @@ namespace GameManager
         {
             // Since this is only using one iasyncresult, use a method group.
             // Otherwise, a method group and a lambda are probably best.
-            object state = "Get FatSheep Save Data";
+            object state = device;
             device.BeginOpenContainer("FatSheep Save Data",
                 GetLoadContainer, state);
         }
 
         private void GetSaveContainer(IAsyncResult result)
         {
-            StorageContainer container = device.EndOpenContainer(result);
+            StorageContainer container = ((StorageDevice)result.AsyncState).EndOpenContainer(result);
             if (container != null)
             {
                 string filelocation = "fatsheepsave.sav";
@@ -121,18 +123,29 @@ namespace GameManager
                     // after the new XML.
                     container.DeleteFile(filelocation);
                 }
-                // Create the file. Overwrite any existing file with the new one.
-                Stream stream = container.CreateFile(filelocation);
-                // Create a new XmlSerializer to write our data with.
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
-                // Serialize the playerdata to the file.
-                serializer.Serialize(stream, saveData);
-                stream.Close();
-                // Disposing the container commits the writes, so it must come after the stream is
-                // closed.
-                container.Dispose();
-                infoText = "Finished Saving.";
-                isSuccessful = true;
+                try
+                {
+                    // Create the file. Overwrite any existing file with the new one.
+                    using (Stream stream = container.CreateFile(filelocation))
+                    {
+                        // Create a new XmlSerializer to write our data with.
+                        XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
+                        // Serialize the playerdata to the file.
+                        serializer.Serialize(stream, saveData);
+                    }
+                    infoText = "Finished Saving.";
+                    isSuccessful = true;
+                }
+                catch (Exception)
+                {
+                    infoText = "Unable to save.";
+                }
+                finally
+                {
+                    // Disposing the container commits the writes, so it must come after the stream
+                    // is closed.
+                    container.Dispose();
+                }
             }
             else
             {
@@ -146,7 +159,7 @@ namespace GameManager
         }
         private void GetLoadContainer(IAsyncResult result)
         {
-            StorageContainer container = device.EndOpenContainer(result);
+            StorageContainer container = ((StorageDevice)result.AsyncState).EndOpenContainer(result);
             if (container != null)
             {
                 string filelocation = "fatsheepsave.sav";
@@ -159,19 +172,29 @@ namespace GameManager
                 }
                 else
                 {
-                    // Open the file for reading
-                    Stream stream = container.OpenFile(filelocation,
-                        FileMode.Open);
-                    // Create a new XmlSerializer to read our data with.
-                    XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
-                    // Deserialize the player data from the file.
-                    saveData = (SaveGameData)serializer.Deserialize(stream);
-                    stream.Close();
-
-                    // And don't forget to dispose our container, which will commit the file writes.
-                    container.Dispose();
-                    infoText = "Finished Loading.";
-                    isSuccessful = true;
+                    try
+                    {
+                        // Open the file for reading
+                        using (Stream stream = container.OpenFile(filelocation,
+                            FileMode.Open))
+                        {
+                            // Create a new XmlSerializer to read our data with.
+                            XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
+                            // Deserialize the player data from the file.
+                            saveData = (SaveGameData)serializer.Deserialize(stream);
+                        }
+                        infoText = "Finished Loading.";
+                        isSuccessful = true;
+                    }
+                    catch (Exception)
+                    {
+                        infoText = "Unable to load.";
+                    }
+                    finally
+                    {
+                        // And don't forget to dispose our container, which will commit the file writes.
+                        container.Dispose();
+                    }
                 }
 
             }
@@ -257,6 +280,7 @@ namespace GameManager
             else
             {
                 infoText = "Unable to Save.  Device already accessed or Guide visible.";
+                isFinished = true;
             }
         }
 
@@ -320,6 +344,7 @@ namespace GameManager
             else
             {
                 infoText = "Unable to Load.  Device already accessed or Guide visible.";
+                isFinished = true;
             }
         }
 

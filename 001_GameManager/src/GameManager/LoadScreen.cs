@@ -156,7 +156,7 @@ namespace GameManager
 
             if (title != "")
             {
-                p.X = viewPort.TitleSafeArea.Right - font.MeasureString(title).X * FONT_SCALE;
+                p.X = viewPort.TitleSafeArea.Right - font.MeasureString(title).X * 2f;
                 DrawStringDouble(spriteBatch, font, title, p, 2f);
             }
 

@@ -246,10 +246,8 @@ namespace GameManager
             // An empty title skips both the title and its right alignment.
             if (title != "")
             {
-                // Right-aligns the title using FONT_SCALE (1.8) for the width, but the title is
-                // drawn at 2.0. Its right edge therefore ends about 0.2 times the text width past
-                // the safe area.
-                position.X = viewPort.TitleSafeArea.Right - font.MeasureString(title).X * FONT_SCALE;
+                // Right-aligns the title, measured at the 2.0 it is drawn at, to the safe area.
+                position.X = viewPort.TitleSafeArea.Right - font.MeasureString(title).X * 2.0f;
 
                 DrawStringDouble(spriteBatch, font, title, position, 2.0f);
 
