@@ -480,7 +480,7 @@ namespace FatSheepXboxGameLibrary
             }
             else
             {
-                if (sheepInPin == SheepLocations.Length || GetSheepAlive() < 1)
+                if (sheepInPin == GetSheepAlive() || GetSheepAlive() < 1)
                 {
                     return true;
                 }
@@ -498,8 +498,8 @@ namespace FatSheepXboxGameLibrary
                 {
                     if (isPlayerAttacking)
                     {
-                        // The first attack only fetches the cue and does not play it. Later
-                        // attacks play a new pop only if the previous one has finished.
+                        // The first attack fetches the cue and plays it. Later attacks play a
+                        // new pop only if the previous one has finished.
                         if (swing != null)
                         {
                             if (!swing.IsPlaying)
@@ -511,6 +511,7 @@ namespace FatSheepXboxGameLibrary
                         else
                         {
                             swing = soundBank.GetCue("pop");
+                            swing.Play();
                         }
 
                         Point wolfPos = new Point((int)wolf.Position.X / TileSize.X, (int)wolf.Position.Y / TileSize.Y);
@@ -693,14 +694,14 @@ namespace FatSheepXboxGameLibrary
                     // The names are swapped: colIndex holds the pixel Y of the sprite's row, and
                     // rowIndex holds the pixel X of its column. For example, with 5 columns and
                     // 100-pixel tiles, sprite 7 is read from (200,100).
-                    int colIndex = tiles[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.X;
-                    int rowIndex = (tiles[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.Y;
+                    int colIndex = tiles[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
+                    int rowIndex = (tiles[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
                     spriteBatch.Draw(spriteSheet.Texture, new Rectangle(x * TileSize.X, y * TileSize.Y, TileSize.X, TileSize.Y),
                         new Rectangle(rowIndex, colIndex, TileSize.X, TileSize.Y), Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1.0f);
                     if (objects[x, y] != null)
                     {
-                        colIndex = objects[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.X;
-                        rowIndex = (objects[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.Y;
+                        colIndex = objects[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
+                        rowIndex = (objects[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
                         spriteBatch.Draw(spriteSheet.Texture, new Rectangle(x * TileSize.X, y * TileSize.Y, TileSize.X, TileSize.Y),
                             new Rectangle(rowIndex, colIndex, TileSize.X, TileSize.Y), Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f / ((y * TileSize.Y) + (TileSize.Y * 0.5f)));
                     }

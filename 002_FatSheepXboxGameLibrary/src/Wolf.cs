@@ -220,10 +220,9 @@ namespace FatSheepXboxGameLibrary
             // equals its start tile never moves.
             if (PatrolPos != TilePos && elapsdedTime > PatrolDelay)
             {
-                // The scale is applied to the tile offset but not to the half-tile centring term,
-                // so this target can differ slightly from the centre used by ResetPatrol.
-                distVector = new Vector2(PatrolPos.X * tileSize.X * Scale + tileSize.X * 0.5f,
-                                         PatrolPos.Y * tileSize.Y * Scale + tileSize.Y * 0.5f);
+                // The target is the patrol tile's centre in scaled pixels, as in ResetPatrol.
+                distVector = new Vector2(PatrolPos.X * tileSize.X * Scale + (tileSize.X * Scale) * 0.5f,
+                                         PatrolPos.Y * tileSize.Y * Scale + (tileSize.Y * Scale) * 0.5f);
                 // Anything within 20 pixels counts as arriving. At 365 pixels per second a frame
                 // covers only a few pixels, so the wolf cannot jump past a window this size.
                 if ((Position - distVector).Length() > 20)

@@ -380,24 +380,24 @@ namespace FatSheepXboxGameLibrary
             {
                 for (int x = 0; x < MapSize.X; ++x)
                 {
-                    // The row index is multiplied by the tile width and the column index by the
-                    // tile height. This is correct only for square tiles.
-                    int textureRow = tiles[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.X;
-                    int textureCol = (tiles[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.Y;
+                    // The row index is multiplied by the tile height and the column index by the
+                    // tile width.
+                    int textureRow = tiles[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
+                    int textureCol = (tiles[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
                     spriteBatch.Draw(spriteSheet.Texture,
                         new Rectangle(x*TileSize.X, y*TileSize.Y, TileSize.X, TileSize.Y),
                         new Rectangle(textureCol, textureRow, TileSize.X, TileSize.Y), Color.White, 0, Vector2.Zero, SpriteEffects.None, 1.0f);
                     if (objects[x, y] != null)
                     {
                         // Draw dynamic overlays on top
-                        textureRow = objects[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.X;
-                        textureCol = (objects[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.Y;
+                        textureRow = objects[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
+                        textureCol = (objects[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
                         // Overlay depth is 1/(y*TileSize.Y), so objects lower on the map sort like
-                        // sprites at that height. For row 0 the division is 1/0 and gives
-                        // infinity.
+                        // sprites at that height. Row 0 sorts as half a tile down, which keeps its
+                        // depth inside the valid range.
                         spriteBatch.Draw(spriteSheet.Texture,
                             new Rectangle(x * TileSize.X, y * TileSize.Y, TileSize.X, TileSize.Y),
-                            new Rectangle(textureCol, textureRow, TileSize.X, TileSize.Y), Color.White, 0, Vector2.Zero, SpriteEffects.None, 1.0f / (y*TileSize.Y));
+                            new Rectangle(textureCol, textureRow, TileSize.X, TileSize.Y), Color.White, 0, Vector2.Zero, SpriteEffects.None, 1.0f / Math.Max(y*TileSize.Y, TileSize.Y * 0.5f));
                     }
                 }
             }

@@ -1,6 +1,7 @@
 using FatSheepXboxGameLibrary;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 using Manager = GameManager.GameManager;
 
@@ -169,6 +170,10 @@ namespace FatSheep.Tests
                 SheepOf(herding).ForEach(s => s.GetEaten());
                 Run(herding, 1);
                 Assert.True(herding.IsComplete());
+                Level oneEaten = MakeLevel(content, new[] { "pp.." }, new[] { "...." }, new[] { new Point(0, 0), new Point(3, 0) }, new Point[0]);
+                SheepOf(oneEaten)[1].GetEaten();
+                Run(oneEaten, 1);
+                Assert.True(oneEaten.IsComplete());
 
                 Level battle = MakeLevel(content, new[] { "...." }, new[] { "...." }, new[] { new Point(0, 0) }, new[] { new Point(3, 0) }, true);
                 Run(battle, 1);
@@ -297,6 +302,30 @@ namespace FatSheep.Tests
                 Assert.False(world.Wolves[0].GetAlive());
             });
         }
+
+        [Fact]
+        public void ObjectsDrawOverTheGroundInEveryRow()
+        {
+            GameRun.Inside(content =>
+            {
+                World world = MakeWorld(content);
+                GraphicsDevice device = GameRun.Running.GraphicsDevice;
+                using (RenderTarget2D target = new RenderTarget2D(device, 450, 225))
+                using (SpriteBatch batch = new SpriteBatch(device))
+                {
+                    device.SetRenderTarget(target);
+                    batch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
+                    world.Draw(batch, new GameTime());
+                    batch.End();
+                    device.SetRenderTarget(null);
+                    Color[] pixels = new Color[450 * 225];
+                    target.GetData(pixels);
+                    Func<int, int, Color> middleOf = (x, y) => pixels[(y * 75 + 37) * 450 + x * 75 + 37];
+                    Assert.NotEqual(middleOf(1, 0), middleOf(1, 2));
+                    Assert.Equal(middleOf(1, 2), middleOf(2, 0));
+                }
+            });
+        }
     }
 
     public class SheepAndWolfTests
@@ -340,6 +369,14 @@ namespace FatSheep.Tests
                 Assert.InRange(wolf.Position.X, 230, 270);
                 wolf.ResetPatrol();
                 Assert.Equal((new Point(0, 0), start), (wolf.TilePos, wolf.Position));
+
+                Wolf small = new Wolf { TilePos = new Point(0, 0), PatrolPos = new Point(2, 0), PatrolDelay = 1 };
+                small.Load(content);
+                small.SetScale(0.5f);
+                small.SavePatrol();
+                small.ResetPatrol();
+                for (int i = 0; i < 120; i++) small.Update(Frame);
+                Assert.Equal((new Point(2, 0), new Point(0, 0)), (small.TilePos, small.PatrolPos));
             });
         }
 
