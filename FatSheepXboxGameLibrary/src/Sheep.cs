@@ -80,7 +80,7 @@ namespace FatSheepXboxGameLibrary
                 sprite.Load(content);
                 // A first bleat interval of 3 to 7 seconds, which also sets how long the idle
                 // animation lasts.
-                timeSpan = (float)random.Next(3, 8);
+                timeSpan = random.Next(3, 8);
                 sprite.addAnimation("idle", 0.26f, 0, 2, true, timeSpan);
                 sprite.addAnimation("eat", 0.14f, 3, 5, false, 0, true);
                 sprite.addAnimation("walk", 0.1f, 6, 8, true);

@@ -83,7 +83,7 @@ namespace FatSheepXboxGameLibrary
 
                 // Idle duration is a whole number from 2 to 5, since Random.Next leaves out its
                 // upper bound.
-                float duration = (float)random.Next(2, 6);
+                float duration = random.Next(2, 6);
 
                 sprite.addAnimation("idle", 0.2f, 0, 3, true, duration);
                 sprite.addAnimation("walkEast", 0.1f, 4, 7, true);

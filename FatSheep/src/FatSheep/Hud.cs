@@ -66,16 +66,16 @@ namespace FatSheep
             // The sheep icon is a square of 10% of the safe width, placed 20% from the right edge.
             // The height also uses widthP so the icon stays square.
             sheepRec = new Rectangle(
-                (int)(((float)titleSafeRec.Right - widthP * 20f)),
+                (int)(titleSafeRec.Right - widthP * 20f),
                 titleSafeRec.Top,
-                (int)((float)widthP * 10f),
-                (int)((float)widthP * 10f));
+                (int)(widthP * 10f),
+                (int)(widthP * 10f));
             // The wolf rectangle is set up here but never drawn in this class.
             wolfRec = new Rectangle(
                 titleSafeRec.Left,
                 titleSafeRec.Top,
-                (int)((float)widthP * 10f),
-                (int)((float)widthP * 10f));
+                (int)(widthP * 10f),
+                (int)(widthP * 10f));
 
 
             // Calling Reset here also sets the default visibility, mode and font values.
@@ -140,12 +140,12 @@ namespace FatSheep
                 {
                     spriteBatch.Draw(sheepIcon, sheepRec, Color.White);
                     // The count sits 3% of the safe width to the right of the sheep icon.
-                    DrawStringDouble(spriteBatch, font, totalSheepRescued.ToString(), new Vector2(sheepRec.Right + (float)widthP * 3f, (float)titleSafeRec.Top));
+                    DrawStringDouble(spriteBatch, font, totalSheepRescued.ToString(), new Vector2(sheepRec.Right + widthP * 3f, titleSafeRec.Top));
                 }
                 else
                 {
                     spriteBatch.Draw(sheepIcon, sheepRec, Color.White);
-                    DrawStringDouble(spriteBatch, font, sheepInPin.ToString() + " / " + sheepInLevel.ToString(), new Vector2(sheepRec.Right + (float)widthP * 3f, (float)titleSafeRec.Top));
+                    DrawStringDouble(spriteBatch, font, sheepInPin.ToString() + " / " + sheepInLevel.ToString(), new Vector2(sheepRec.Right + widthP * 3f, titleSafeRec.Top));
                 }
             }
         }
@@ -171,28 +171,19 @@ namespace FatSheep
         }
         public void DrawPrompt(SpriteBatch sb, SpriteFont font, string str, Vector2 playerPos, char button)  
         {
-            Vector2 position = new Vector2(playerPos.X, playerPos.Y);
             // Only A, B, X and L draw an icon. Any other character draws just the text.
             switch (button)
             {
                 case 'A':
-                    int wA = buttonA.Width;
-                    int hA = buttonA.Height;
                     sb.Draw(buttonA, new Rectangle((int)playerPos.X - (int)(widthP * 8f), (int)playerPos.Y - (int)(heightP * 25), (int)(widthP * 2.5f * fontSize), (int)(widthP * 2.5f * fontSize)), Color.White);
                     break;
                 case 'B':
-                    int wB = buttonB.Width;
-                    int hB = buttonB.Height;
                     sb.Draw(buttonB, new Rectangle((int)playerPos.X - (int)(widthP * 8f), (int)playerPos.Y - (int)(heightP * 25), (int)(widthP * 2.5f * fontSize), (int)(widthP * 2.5f * fontSize)), Color.White);
                     break;
                 case 'X':
-                    int wX = buttonX.Width;
-                    int hX = buttonX.Height;
                     sb.Draw(buttonX, new Rectangle((int)playerPos.X - (int)(widthP * 8f), (int)playerPos.Y - (int)(heightP * 25), (int)(widthP * 2.5f * fontSize), (int)(widthP * 2.5f * fontSize)), Color.White);
                     break;
                 case 'L':
-                    int wL = buttonL.Width;
-                    int hL = buttonL.Height;
                     sb.Draw(buttonL, new Rectangle((int)playerPos.X - (int)(widthP * 8f), (int)playerPos.Y - (int)(heightP * 25), (int)(widthP * 2.5f * fontSize), (int)(widthP * 2.5f * fontSize)), Color.White);
                     break;
             }

@@ -71,7 +71,7 @@ namespace FatSheep
             {
                 sprite = new AnimationSheet("shepherd", spriteWidth, spriteHeight);
                 sprite.Load(content);
-                sprite.addAnimation("idle", 0.26f, 0, 3, true, (float)2);
+                sprite.addAnimation("idle", 0.26f, 0, 3, true, 2f);
                 sprite.addAnimation("wave", 0.10f, 4, 7, true, .1f, true);
                 sprite.addAnimation("walkSouth", 0.10f, 8, 11, true);
                 sprite.addAnimation("walkEast", 0.10f, 12, 15, true);
@@ -82,7 +82,7 @@ namespace FatSheep
                 // uses its own origin.
                 staffSprite = new AnimationSheet("shepherdStaff", 200, 300);
                 staffSprite.Load(content);
-                staffSprite.addAnimation("idle", 0.26f, 0, 3, true, (float)2);
+                staffSprite.addAnimation("idle", 0.26f, 0, 3, true, 2f);
                 staffSprite.addAnimation("wave", 0.10f, 4, 7, true, .1f, true);
                 staffSprite.addAnimation("walkSouth", 0.10f, 8, 11, true);
                 staffSprite.addAnimation("walkEast", 0.10f, 12, 15, true);

@@ -877,10 +877,10 @@ namespace FatSheep
             }
             player.Draw(spriteBatch, gameTime);
 
-            spriteBatch.Draw(clouds[cloud1], cloudRec, new Color((float)1, 1, 1, 0.8f));
+            spriteBatch.Draw(clouds[cloud1], cloudRec, new Color(1f, 1f, 1f, 0.8f));
             // The second strip sits directly right of the first, with the same size, so no bare
             // gap shows while the first slides off.
-            spriteBatch.Draw(clouds[cloud2], new Rectangle(cloudRec.Right, 0, cloudRec.Width, cloudRec.Height), new Color((float)1, 1, 1, 0.8f));
+            spriteBatch.Draw(clouds[cloud2], new Rectangle(cloudRec.Right, 0, cloudRec.Width, cloudRec.Height), new Color(1f, 1f, 1f, 0.8f));
 
                 //prompts
             if (showLevelPrompt)

@@ -117,7 +117,7 @@ namespace GameManager
             // Half the scaled text width, e.g. a 100 px string at scale 2 is offset 100 px left of
             // centre.
             float w = (font.MeasureString(str).X * 0.5f) * scale;
-            return (float)((rec.Center.X) - w);
+            return rec.Center.X - w;
         }
 
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, string str, Vector2 pos, float scale)
@@ -137,12 +137,11 @@ namespace GameManager
             p.Y = (percentHeight * 20f);
             DrawStringDouble(spriteBatch, font, title, p, 2f);
 
-            string str = text;
             // The text block is 70% of viewport height wide, centred, e.g. 504 px on a 720-high
             // viewport.
             p.X = viewPort.TitleSafeArea.Center.X - (percentHeight * 35f);
             p.Y += (font.LineSpacing * 2f) + (font.LineSpacing * FONT_SCALE);
-            string[] words = str.Split(' ');
+            string[] words = text.Split(' ');
 
             float lineLength = 0;
             string br = "";

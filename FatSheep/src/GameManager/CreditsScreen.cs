@@ -16,7 +16,7 @@ namespace GameManager
         private string title = "Credits";
         private ScreenState screenState;
         private TransitionType transitionType;
-        private ScreenType screenType = global::GameManager.ScreenType.Menu;
+        private ScreenType screenType = ScreenType.Menu;
         private Color color = Color.Black;
         private bool isPopUp;
         private bool isSkippable;
@@ -97,7 +97,7 @@ namespace GameManager
         {
             // Alpha starts at 0, so the screen begins fully transparent.
             color.A = 0;
-            screenState = global::GameManager.ScreenState.TransitionOn;
+            screenState = ScreenState.TransitionOn;
         }
 
         public void OnHide()
@@ -119,7 +119,7 @@ namespace GameManager
         public float getCenterXTextPos(String str, SpriteFont font, float scale, Rectangle rec)
         {
             float f = font.MeasureString(str).X * .5f * scale;
-            return (float)(rec.Center.X - f);
+            return rec.Center.X - f;
         }
 
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, String str, Vector2 pos, float scale)
@@ -141,8 +141,7 @@ namespace GameManager
             }
 
             origin.X = viewPort.TitleSafeArea.Left;
-            float width = (float)viewPort.Width / 100f;
-            float height = (float)viewPort.Height / 100f;
+            float height = viewPort.Height / 100f;
 
             //Add credits
             origin.X = getCenterXTextPos("Design, Programming, Art, and Audio", font, FONT_SCALE, viewPort.TitleSafeArea);

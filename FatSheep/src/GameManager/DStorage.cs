@@ -98,17 +98,15 @@ namespace GameManager
             // Otherwise, a method group and a lambda are probably best.
             // The device travels as the state, so a device change while the open is pending does
             // not leave the callback without one.
-            object state = device;
             device.BeginOpenContainer("FatSheep Save Data",
-                GetSaveContainer, state);
+                GetSaveContainer, device);
         }
         private void DoLoadGameAsynchronously()
         {
             // Since this is only using one iasyncresult, use a method group.
             // Otherwise, a method group and a lambda are probably best.
-            object state = device;
             device.BeginOpenContainer("FatSheep Save Data",
-                GetLoadContainer, state);
+                GetLoadContainer, device);
         }
 
         private void GetSaveContainer(IAsyncResult result)

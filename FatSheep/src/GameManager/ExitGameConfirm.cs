@@ -16,8 +16,8 @@ namespace GameManager
         private List<IMenuEntry> menuEntries;
         private string title = "Exit Game?";
         private ScreenState screenState;
-        private TransitionType transitionType = global::GameManager.TransitionType.SlideDown;
-        private ScreenType screenType = global::GameManager.ScreenType.Menu;
+        private TransitionType transitionType = TransitionType.SlideDown;
+        private ScreenType screenType = ScreenType.Menu;
         private Color color = Color.Orange;
         private bool isPopUp = true;
         private bool isSkippable;
@@ -107,7 +107,7 @@ namespace GameManager
 
         public void Initialize()
         {
-            screenState = global::GameManager.ScreenState.TransitionOn;
+            screenState = ScreenState.TransitionOn;
             // The session stays in Pause while the confirmation is shown.
             GameManager.gameState = GameState.Pause;
         }
@@ -141,7 +141,7 @@ namespace GameManager
         public float getCenterXTextPos(String str, SpriteFont font, float scale, Rectangle rec)
         {
             float f = font.MeasureString(str).X * .5f * scale;
-            return (float)(rec.Center.X - f);
+            return rec.Center.X - f;
         }
 
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, String str, Vector2 pos, float scale)
@@ -153,9 +153,7 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
-            float width = (float)viewPort.Width;
-            // Height here is one percent of the viewport, but width is the full pixel width.
-            float height = (float)viewPort.Height * 0.01f;
+            float height = viewPort.Height * 0.01f;
             Vector2 origin = new Vector2();
 
             origin.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);

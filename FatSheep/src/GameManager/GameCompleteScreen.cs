@@ -139,7 +139,7 @@ namespace GameManager
             // Half the measured width times the draw scale; e.g. text 100 px wide at scale 1.8
             // gives 90, so it starts 90 px left of the centre.
             float centerX = (font.MeasureString(str).X * .5f) * scale;
-            return (float)(rec.Center.X - centerX);
+            return rec.Center.X - centerX;
         }
 
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, string str, Vector2 pos, float scale)
@@ -152,7 +152,6 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
-            float percentWidth = viewPort.Width / 100.0f;
             float percentHeight = viewPort.Height / 100.0f;
             Vector2 screenPos = new Vector2();
             screenPos.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);

@@ -34,7 +34,7 @@ namespace GameManager
         private string title = "";
         private ScreenState screenState;
         private TransitionType transitionType;
-        private ScreenType screenType = global::GameManager.ScreenType.Menu;
+        private ScreenType screenType = ScreenType.Menu;
         private Color color = Color.Black;
         private bool isPopUp;
         private bool isSkippable;
@@ -120,7 +120,7 @@ namespace GameManager
 
         public void Initialize()
         {
-            screenState = global::GameManager.ScreenState.TransitionOn;
+            screenState = ScreenState.TransitionOn;
             GameManager.PlayBG("bgSoft");
             // Alpha starts at 0, presumably so the screen fades in from fully transparent.
             color.A = 0;
@@ -156,7 +156,7 @@ namespace GameManager
             // restart the exit transition.
             if (doneScrolling && !entriesAdded)
             {
-                screenState = global::GameManager.ScreenState.TransitionOff;
+                screenState = ScreenState.TransitionOff;
                 entriesAdded = true;
             }
         }
@@ -164,7 +164,7 @@ namespace GameManager
         public float getCenterXTextPos(String str, SpriteFont font, float scale, Rectangle rec)
         {
             float f = font.MeasureString(str).X * .5f * scale;
-            return (float)(rec.Center.X - f);
+            return rec.Center.X - f;
         }
 
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, String str, Vector2 pos, float scale)

@@ -15,8 +15,8 @@ namespace GameManager
         private List<IMenuEntry> menuEntries;
         private string title = "To Win";
         private ScreenState screenState;
-        private TransitionType transitionType = global::GameManager.TransitionType.SlideDown;
-        private ScreenType screenType = global::GameManager.ScreenType.Menu;
+        private TransitionType transitionType = TransitionType.SlideDown;
+        private ScreenType screenType = ScreenType.Menu;
         private Color color = Color.Orange;
         private bool isPopUp = true;
         private bool isSkippable;
@@ -97,7 +97,7 @@ namespace GameManager
 
         public void Initialize()
         {
-            screenState = global::GameManager.ScreenState.Active;
+            screenState = ScreenState.Active;
             // This pauses again after RoadBlockIntroPopUp.OnHide set Session.
             GameManager.gameState = GameState.Pause;
         }
@@ -114,7 +114,7 @@ namespace GameManager
         public float getCenterXTextPos(String str, SpriteFont font, float scale, Rectangle rec)
         {
             float f = font.MeasureString(str).X * .5f * scale;
-            return (float)(rec.Center.X - f);
+            return rec.Center.X - f;
         }
 
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, String str, Vector2 pos, float scale)
@@ -128,8 +128,7 @@ namespace GameManager
         {
             // Width and height are one percent of the viewport. The wrap width is 70 height-units,
             // 504px at 720p.
-            float width = (float)viewPort.Width / 100.0f;
-            float height = (float)viewPort.Height / 100.0f;
+            float height = viewPort.Height / 100.0f;
             Vector2 origin = new Vector2();
 
             origin.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);

@@ -145,8 +145,7 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)                                                              
         {                                                                                              
-            float wP, hP;                                                                              
-            wP = viewPort.Width / 100f;                                                                
+            float hP;                                                                              
             Vector2 position = new Vector2();                                                          
             hP = viewPort.Height / 100f;                                                               
             // The title is centered at scale 2 to match the DrawStringDouble call below. Changing

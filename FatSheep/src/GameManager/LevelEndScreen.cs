@@ -217,9 +217,7 @@ namespace GameManager
         {
 
             float offset = font.MeasureString(str).X * 0.5f * scale;
-            float rec_X = rec.Center.X;
-            float f = rec_X - offset;
-            return f;
+            return rec.Center.X - offset;
 
 
 
@@ -240,7 +238,6 @@ namespace GameManager
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
 
-            float screenX_LENGTH = viewPort.Width / 100.0f;
             float screenY_LENGTH = viewPort.Height / 100.0f;
 
             Vector2 position;

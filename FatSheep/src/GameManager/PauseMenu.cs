@@ -136,7 +136,7 @@ namespace GameManager
         public float getCenterXTextPos(string str, SpriteFont font, float scale, Rectangle rec)
         {
             float centerX = (font.MeasureString(str).X * .5f) * scale;
-            return (float)(rec.Center.X - centerX);
+            return rec.Center.X - centerX;
         }
 
         public void DrawStringDouble(SpriteBatch sb, SpriteFont f, string str, Vector2 pos, float scale)
@@ -147,7 +147,6 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
-            float percentWidth = viewPort.Width  * 0.01f;
             float percentHeight= viewPort.Height * 0.01f;
             Vector2 screenPos = new Vector2();
             screenPos.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);

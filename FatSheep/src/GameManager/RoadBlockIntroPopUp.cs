@@ -15,8 +15,8 @@ namespace GameManager
         private List<IMenuEntry> menuEntries;
         private string title = "Roadblocks";
         private ScreenState screenState;
-        private TransitionType transitionType = global::GameManager.TransitionType.SlideDown;
-        private ScreenType screenType = global::GameManager.ScreenType.Menu;
+        private TransitionType transitionType = TransitionType.SlideDown;
+        private ScreenType screenType = ScreenType.Menu;
         private Color color = Color.Orange;
         private bool isPopUp = true;
         private bool isSkippable;
@@ -97,7 +97,7 @@ namespace GameManager
 
         public void Initialize()
         {
-            screenState = global::GameManager.ScreenState.Active;
+            screenState = ScreenState.Active;
             // This pauses the session for as long as the pop-up is up. OnHide puts it back to
             // Session.
             GameManager.gameState = GameState.Pause;
@@ -125,7 +125,7 @@ namespace GameManager
         public float getCenterXTextPos(String str, SpriteFont font, float scale, Rectangle rec)
         {
             float f = font.MeasureString(str).X * .5f * scale;
-            return (float)(rec.Center.X - f);
+            return rec.Center.X - f;
         }
 
         /// <summary>
@@ -143,8 +143,7 @@ namespace GameManager
         {
             // Width and height are one percent of the viewport. On a 720px-high screen, height is
             // 7.2, so the title sits at Y 144.
-            float width = (float)viewPort.Width / 100.0f;
-            float height = (float)viewPort.Height / 100.0f;
+            float height = viewPort.Height / 100.0f;
             Vector2 origin = new Vector2();
 
             origin.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);

@@ -187,9 +187,7 @@ namespace GameManager
         {
 
             float offset = font.MeasureString(str).X * 0.5f * scale;
-            float rec_X = rec.Center.X;
-            float f = rec_X - offset;
-            return f;
+            return rec.Center.X - offset;
 
 
 
@@ -215,7 +213,6 @@ namespace GameManager
         {
 
             // One percent of the viewport in each axis. All layout below is in these units.
-            float screenX_LENGTH = viewPort.Width / 100.0f;
             float screenY_LENGTH = viewPort.Height / 100.0f;
 
             Vector2 position;
