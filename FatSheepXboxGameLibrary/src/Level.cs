@@ -691,19 +691,19 @@ namespace FatSheepXboxGameLibrary
             {
                 for (int x = 0; x < MapSize.X; x++)
                 {
-                    // The names are swapped: colIndex holds the pixel Y of the sprite's row, and
-                    // rowIndex holds the pixel X of its column. For example, with 5 columns and
-                    // 100-pixel tiles, sprite 7 is read from (200,100).
-                    int colIndex = tiles[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
-                    int rowIndex = (tiles[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
+                    // The row index is multiplied by the tile height and the column index by the
+                    // tile width. For example, with 5 columns and 100-pixel tiles, sprite 7 is read
+                    // from (200,100).
+                    int textureRow = tiles[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
+                    int textureCol = (tiles[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
                     spriteBatch.Draw(spriteSheet.Texture, new Rectangle(x * TileSize.X, y * TileSize.Y, TileSize.X, TileSize.Y),
-                        new Rectangle(rowIndex, colIndex, TileSize.X, TileSize.Y), Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1.0f);
+                        new Rectangle(textureCol, textureRow, TileSize.X, TileSize.Y), Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1.0f);
                     if (objects[x, y] != null)
                     {
-                        colIndex = objects[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
-                        rowIndex = (objects[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
+                        textureRow = objects[x, y].SpriteIndex / spriteSheet.ColumnCount * TileSize.Y;
+                        textureCol = (objects[x, y].SpriteIndex % spriteSheet.ColumnCount) * TileSize.X;
                         spriteBatch.Draw(spriteSheet.Texture, new Rectangle(x * TileSize.X, y * TileSize.Y, TileSize.X, TileSize.Y),
-                            new Rectangle(rowIndex, colIndex, TileSize.X, TileSize.Y), Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f / ((y * TileSize.Y) + (TileSize.Y * 0.5f)));
+                            new Rectangle(textureCol, textureRow, TileSize.X, TileSize.Y), Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f / ((y * TileSize.Y) + (TileSize.Y * 0.5f)));
                     }
                 }
             }

@@ -61,7 +61,7 @@ namespace FatSheepXboxGameLibrary
         private Vector2 velocity;
         private float Scale = 1.0f;
 
-        private float elapsdedTime;
+        private float elapsedTime;
         private Point tileSize = new Point(100, 100);
 
         private bool isAlive = true;
@@ -128,7 +128,7 @@ namespace FatSheepXboxGameLibrary
         }
         public void Spawn(Vector2 position)
         {
-            elapsdedTime = 0;
+            elapsedTime = 0;
             Position = position;
             Idle();
             isBusy = false;
@@ -143,7 +143,7 @@ namespace FatSheepXboxGameLibrary
         {
             TilePos = originalTilePos;
             PatrolPos = originalPatrolPos;
-            elapsdedTime = 0;
+            elapsedTime = 0;
             // Puts the wolf in the centre of its tile in scaled pixels; for example tile (2,3)
             // with 100 pixel tiles at scale 0.75 gives (187.5, 262.5).
             Position = new Vector2(
@@ -200,7 +200,7 @@ namespace FatSheepXboxGameLibrary
         /// <param name ="gameTime">gameTime for framerate.</param>
         public void Update(GameTime gameTime)
         {
-            elapsdedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
+            elapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             sprite.UpdateAnimation(gameTime);
             // When a hit animation finishes the wolf is dead. Any other finished animation only
@@ -213,19 +213,19 @@ namespace FatSheepXboxGameLibrary
             {
                 isBusy = false;
             }
-            Vector2 distVector;
+            Vector2 destination;
 
             Point swap;
             // Moves only once the wait at the current end has passed; a wolf whose patrol tile
             // equals its start tile never moves.
-            if (PatrolPos != TilePos && elapsdedTime > PatrolDelay)
+            if (PatrolPos != TilePos && elapsedTime > PatrolDelay)
             {
                 // The target is the patrol tile's centre in scaled pixels, as in ResetPatrol.
-                distVector = new Vector2(PatrolPos.X * tileSize.X * Scale + (tileSize.X * Scale) * 0.5f,
+                destination = new Vector2(PatrolPos.X * tileSize.X * Scale + (tileSize.X * Scale) * 0.5f,
                                          PatrolPos.Y * tileSize.Y * Scale + (tileSize.Y * Scale) * 0.5f);
                 // Anything within 20 pixels counts as arriving. At 365 pixels per second a frame
                 // covers only a few pixels, so the wolf cannot jump past a window this size.
-                if ((Position - distVector).Length() > 20)
+                if ((Position - destination).Length() > 20)
                 {
                     if (TilePos.Y > PatrolPos.Y)
                     {
@@ -254,7 +254,7 @@ namespace FatSheepXboxGameLibrary
                     swap = TilePos;
                     TilePos = PatrolPos;
                     PatrolPos = swap;
-                    elapsdedTime = 0;
+                    elapsedTime = 0;
                     Idle();
                 }
 

@@ -144,7 +144,7 @@ namespace GameManager
             string[] words = text.Split(' ');
 
             float lineLength = 0;
-            string br = "";
+            string line = "";
             for (int i = 0; i < words.Length; i++)
             {
                 float wordLength = (font.MeasureString(words[i] + " ")).X * FONT_SCALE;
@@ -152,28 +152,28 @@ namespace GameManager
                 // wider than the limit is still drawn on its own line.
                 if ((lineLength + wordLength) > percentHeight * 70f)
                 {
-                    spriteBatch.DrawString(font, br, p, Color.Orange, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(font, line, p, Color.Orange, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
                     p.Y += font.LineSpacing * FONT_SCALE;
-                    br = words[i] + " ";
+                    line = words[i] + " ";
                     lineLength = wordLength;
                 }
                 else
                 {
-                    br = br + words[i] + " ";
+                    line = line + words[i] + " ";
                     lineLength += wordLength;
                 }
             }
             // Flushes the last partial line, which the loop never draws.
             if (lineLength > 0)
             {
-                spriteBatch.DrawString(font, br, p, Color.Orange, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font, line, p, Color.Orange, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
             }
 
             // draw menu options
-            foreach (IMenuEntry menutEntry in menuEntries)
+            foreach (IMenuEntry menuEntry in menuEntries)
             {
                 p.Y += font.LineSpacing * FONT_SCALE;
-                spriteBatch.DrawString(font, menutEntry.Name, p, menutEntry.Color, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
+                spriteBatch.DrawString(font, menuEntry.Name, p, menuEntry.Color, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
             }
         }
     }

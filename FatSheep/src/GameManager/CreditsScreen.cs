@@ -141,12 +141,12 @@ namespace GameManager
             }
 
             origin.X = viewPort.TitleSafeArea.Left;
-            float height = viewPort.Height / 100f;
+            float percentHeight = viewPort.Height / 100f;
 
             //Add credits
             origin.X = getCenterXTextPos("Design, Programming, Art, and Audio", font, FONT_SCALE, viewPort.TitleSafeArea);
             // Credits start at 30% of the viewport height, which is 216px at 720p.
-            origin.Y = height * 30;
+            origin.Y = percentHeight * 30;
             DrawStringDouble(spriteBatch, font, "Design, Programming, Art, and Audio", origin, FONT_SCALE);
 
             origin.X = getCenterXTextPos("By Jordan Avery", font, FONT_SCALE, viewPort.TitleSafeArea);

@@ -153,11 +153,11 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
-            float height = viewPort.Height * 0.01f;
+            float percentHeight = viewPort.Height * 0.01f;
             Vector2 origin = new Vector2();
 
             origin.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);
-            origin.Y = height * 20;
+            origin.Y = percentHeight * 20;
             DrawStringDouble(spriteBatch, font, title, origin, 2.0f);
 
             origin.X = getCenterXTextPos("Sure you want to quit?", font, FONT_SCALE, viewPort.TitleSafeArea);

@@ -129,7 +129,7 @@ namespace GameManager
 
             centerSet = false;
             doneScrolling = false;
-            entriesAdded = false;
+            transitionOffStarted = false;
             // Scroll state is reset here rather than in the constructor so reinitializing the
             // screen replays the story from the start.
             scrollLimit = -25.0f;
@@ -149,7 +149,7 @@ namespace GameManager
         bool centerSet;
 
         bool doneScrolling;
-        bool entriesAdded;
+        bool transitionOffStarted;
 
         float scrollLimit;
 
@@ -159,12 +159,12 @@ namespace GameManager
             // example, one second at 60 frames is about 20 pixels.
             if (centerSet)
                 center.Y -= (float)gameTime.ElapsedGameTime.TotalSeconds * 20;
-            // entriesAdded makes this a one-shot. Without it the screen would be pushed back to
-            // TransitionOff on every frame after scrolling ends.
-            if (doneScrolling && !entriesAdded)
+            // transitionOffStarted makes this a one-shot. Without it the screen would be pushed back
+            // to TransitionOff on every frame after scrolling ends.
+            if (doneScrolling && !transitionOffStarted)
             {
                 screenState = ScreenState.TransitionOff;
-                entriesAdded = true;
+                transitionOffStarted = true;
             }
         }
 

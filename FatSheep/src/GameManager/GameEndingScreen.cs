@@ -41,7 +41,7 @@ namespace GameManager
         private Vector2 center;
         private bool centerSet;
         private bool doneScrolling;
-        private bool entriesAdded;
+        private bool transitionOffStarted;
         private float scrollLimit;
         /// <summary>
         /// Every line draws at this scale.
@@ -127,7 +127,7 @@ namespace GameManager
 
             centerSet = false;
             doneScrolling = false;
-            entriesAdded = false;
+            transitionOffStarted = false;
             // This is the Y the scrolling text has to reach before doneScrolling is set. Each call
             // to Initialize resets it along with the other flags, so the screen can be replayed.
             scrollLimit = -25;
@@ -152,12 +152,12 @@ namespace GameManager
                 // Nothing moves until the center has been set.
                 center.Y -= (float)gameTime.ElapsedGameTime.TotalSeconds * 20;
             }
-            // entriesAdded guards a one-time switch to TransitionOff, so later Updates do not
-            // restart the exit transition.
-            if (doneScrolling && !entriesAdded)
+            // transitionOffStarted guards a one-time switch to TransitionOff, so later Updates do
+            // not restart the exit transition.
+            if (doneScrolling && !transitionOffStarted)
             {
                 screenState = ScreenState.TransitionOff;
-                entriesAdded = true;
+                transitionOffStarted = true;
             }
         }
 

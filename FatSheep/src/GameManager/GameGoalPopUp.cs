@@ -126,18 +126,18 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
-            // Width and height are one percent of the viewport. The wrap width is 70 height-units,
-            // 504px at 720p.
-            float height = viewPort.Height / 100.0f;
+            // percentHeight is one percent of the viewport height. The wrap width is 70
+            // height-units, 504px at 720p.
+            float percentHeight = viewPort.Height / 100.0f;
             Vector2 origin = new Vector2();
 
             origin.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);
-            origin.Y = height * 20;
+            origin.Y = percentHeight * 20;
             DrawStringDouble(spriteBatch, font, title, origin, 2.0f);
 
             // The left edge is centered on a height basis: 35 units left of the safe-area center,
             // making half of the 70-unit wrap width.
-            origin.X = viewPort.TitleSafeArea.Center.X - height * 35;
+            origin.X = viewPort.TitleSafeArea.Center.X - percentHeight * 35;
             origin.Y += font.LineSpacing * 2;
 
             origin.Y += font.LineSpacing * FONT_SCALE;
@@ -149,7 +149,7 @@ namespace GameManager
                 // Each word is measured with its trailing space, so line widths include the gaps
                 // between words. An over-wide single word still goes on its own line.
                 float f = font.MeasureString(words[i] + " ").X * FONT_SCALE;
-                if (sum + f > height * 70)
+                if (sum + f > percentHeight * 70)
                 {
                     spriteBatch.DrawString(font, str, origin, Color.Orange, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
                     origin.Y += font.LineSpacing * FONT_SCALE;

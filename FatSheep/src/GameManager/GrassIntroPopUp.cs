@@ -145,19 +145,19 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)                                                              
         {                                                                                              
-            float hP;                                                                              
+            float percentHeight;                                                                              
             Vector2 position = new Vector2();                                                          
-            hP = viewPort.Height / 100f;                                                               
+            percentHeight = viewPort.Height / 100f;                                                               
             // The title is centered at scale 2 to match the DrawStringDouble call below. Changing
             // one without the other throws off the centering.
             position.X = getCenterXTextPos(title, font, 2, viewPort.TitleSafeArea);                    
-            position.Y = hP*20;                                                                        
+            position.Y = percentHeight*20;                                                                        
                                                                                                        
             DrawStringDouble(spriteBatch, font, title, position, 2);                                   
                                                                                                        
             // The body starts 35% of the viewport height left of center and wraps at 70% of the
-            // height. Both use hP, so the block stays centered.
-            position.X = viewPort.TitleSafeArea.Center.X - hP * 35;                                    
+            // height. Both use percentHeight, so the block stays centered.
+            position.X = viewPort.TitleSafeArea.Center.X - percentHeight * 35;                                    
             position.Y += font.LineSpacing * 2;                                                        
             position.Y += font.LineSpacing * FONT_SCALE;                                               
 
@@ -167,13 +167,13 @@ namespace GameManager
             width = 0;
 
             // Greedy word wrap. Each word's width includes its trailing space. A line is flushed
-            // when the next word would pass hP*70, and that word starts the new line.
+            // when the next word would pass percentHeight*70, and that word starts the new line.
             for (int i = 0; i < words.Length; ++i)
             {
                 float wordWidth = font.MeasureString(words[i] + " ").X * FONT_SCALE;
                 // A single word wider than the limit still gets its own line. The first overflow
                 // check can also flush an empty string when the first word is too wide.
-                if (width + wordWidth > hP * 70)
+                if (width + wordWidth > percentHeight * 70)
                 {
                     spriteBatch.DrawString(font, tempString, position, Color.Orange, 0f, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0f);
                     position.Y += font.LineSpacing * FONT_SCALE;

@@ -238,12 +238,12 @@ namespace GameManager
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
 
-            float screenY_LENGTH = viewPort.Height / 100.0f;
+            float percentHeight = viewPort.Height / 100.0f;
 
             Vector2 position;
             position = Vector2.Zero;
             position.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);
-            position.Y = screenY_LENGTH * 20;
+            position.Y = percentHeight * 20;
             DrawStringDouble(spriteBatch, font, title, position, 2.0f);
 
             // The level name is centred and drawn at 2.0 without the shadow, in black.

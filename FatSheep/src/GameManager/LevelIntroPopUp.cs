@@ -212,12 +212,12 @@ namespace GameManager
         {
 
             // One percent of the viewport in each axis. All layout below is in these units.
-            float screenY_LENGTH = viewPort.Height / 100.0f;
+            float percentHeight = viewPort.Height / 100.0f;
 
             Vector2 position;
             position = Vector2.Zero;
             position.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);
-            position.Y = screenY_LENGTH * 20;
+            position.Y = percentHeight * 20;
             DrawStringDouble(spriteBatch, font, title, position, 2.0f);
 
 
@@ -225,7 +225,7 @@ namespace GameManager
 
             // The text block is 70% of the viewport height wide, centred on the safe area. Height
             // units are used for width too, so on a 1280x720 viewport it is 504 px wide.
-            position.X = viewPort.TitleSafeArea.Center.X - (screenY_LENGTH * 35);
+            position.X = viewPort.TitleSafeArea.Center.X - (percentHeight * 35);
 
 
             // Leaves one title line (scale 2.0) plus one blank body line below the title.
@@ -244,7 +244,7 @@ namespace GameManager
                 // When the next word would overflow the block, the current line is flushed and the
                 // word starts a new line. A single word wider than the block still goes on its own
                 // line, overflowing.
-                if (textLength + strLength > (screenY_LENGTH * 70))
+                if (textLength + strLength > (percentHeight * 70))
                 {
                     spriteBatch.DrawString(font, currentString, position, Color.Orange, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
                     position.Y += font.LineSpacing * FONT_SCALE;

@@ -165,10 +165,10 @@ namespace GameManager
 
             // draw menu options
             p.X = viewPort.TitleSafeArea.Left;
-            foreach (IMenuEntry menutEntry in menuEntries)
+            foreach (IMenuEntry menuEntry in menuEntries)
             {
                 p.Y += font.LineSpacing * FONT_SCALE; 
-                DrawStringDouble(spriteBatch, font, menutEntry.Name, p, FONT_SCALE);
+                DrawStringDouble(spriteBatch, font, menuEntry.Name, p, FONT_SCALE);
             }
         }
     }

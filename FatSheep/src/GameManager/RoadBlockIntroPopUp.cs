@@ -141,18 +141,18 @@ namespace GameManager
 
         public void DrawScreen(SpriteBatch spriteBatch, Viewport viewPort, SpriteFont font)
         {
-            // Width and height are one percent of the viewport. On a 720px-high screen, height is
+            // percentHeight is one percent of the viewport height. On a 720px-high screen, it is
             // 7.2, so the title sits at Y 144.
-            float height = viewPort.Height / 100.0f;
+            float percentHeight = viewPort.Height / 100.0f;
             Vector2 origin = new Vector2();
 
             origin.X = getCenterXTextPos(title, font, 2.0f, viewPort.TitleSafeArea);
-            origin.Y = height * 20;
+            origin.Y = percentHeight * 20;
             DrawStringDouble(spriteBatch, font, title, origin, 2.0f);
 
             // The text block's left edge is 35 height-units left of the safe-area center. Its wrap
             // width is 70 units, so the block is centered on a height basis, not on screen width.
-            origin.X = viewPort.TitleSafeArea.Center.X - height * 35;
+            origin.X = viewPort.TitleSafeArea.Center.X - percentHeight * 35;
             origin.Y += font.LineSpacing * 2;
 
             origin.Y += font.LineSpacing * FONT_SCALE;
@@ -165,7 +165,7 @@ namespace GameManager
             for (int i = 0; i < words.Length; i++)
             {
                 float f = font.MeasureString(words[i] + " ").X * FONT_SCALE;
-                if (sum + f > height * 70)
+                if (sum + f > percentHeight * 70)
                 {
                     spriteBatch.DrawString(font, str, origin, Color.Orange, 0, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0);
                     origin.Y += font.LineSpacing * FONT_SCALE;

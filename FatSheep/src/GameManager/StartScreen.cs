@@ -128,23 +128,23 @@ namespace GameManager
 
             // Full width, not half, because the text is drawn at scale 2; this centres it on the
             // safe area.
-            float centerSheep = font.MeasureString("Press Start").X;
-            Vector2 sheepLocation = new Vector2(viewPort.TitleSafeArea.Center.X - centerSheep, y * 75);
+            float promptWidth = font.MeasureString("Press Start").X;
+            Vector2 promptPosition = new Vector2(viewPort.TitleSafeArea.Center.X - promptWidth, y * 75);
 
-            DrawStringDouble(spriteBatch, font, "Press Start", sheepLocation, 2.0f);
+            DrawStringDouble(spriteBatch, font, "Press Start", promptPosition, 2.0f);
 
 
             // Title text is drawn over the prompt only when one has been set.
             if (title != "")
             {
-                spriteBatch.DrawString(font, title, sheepLocation, color, 0f, Vector2.Zero, 1.5f, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font, title, promptPosition, color, 0f, Vector2.Zero, 1.5f, SpriteEffects.None, 0f);
             }
             
             foreach (IMenuEntry entry in menuEntries)
             {    
-                sheepLocation.Y += font.LineSpacing * FONT_SCALE;
+                promptPosition.Y += font.LineSpacing * FONT_SCALE;
 
-                spriteBatch.DrawString(font, entry.Name, sheepLocation, entry.Color, 0f, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0f);
+                spriteBatch.DrawString(font, entry.Name, promptPosition, entry.Color, 0f, Vector2.Zero, FONT_SCALE, SpriteEffects.None, 0f);
             }
         }
 
