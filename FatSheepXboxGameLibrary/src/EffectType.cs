@@ -1,7 +1,7 @@
 namespace FatSheepXboxGameLibrary
 {
     /// <summary>
-    /// Kinds of sound effect.
+    /// Kinds of particle burst, one for each Effect texture.
     /// </summary>
     public enum EffectType
     {

@@ -11,8 +11,7 @@ using Manager = GameManager.GameManager;
 namespace FatSheep.Tests
 {
     /// <summary>
-    /// One test a job of the game (../shared/JOBS.md), each from the game's start, played on the
-    /// pad stand-in.
+    /// One test a job of the game, each from the game's start, played on the pad stand-in.
     /// </summary>
     public class JobTests
     {

@@ -252,7 +252,7 @@ namespace GameManager
                 // Update the top screen
                 screen.Update(gameTime);
 
-                #region Scrren On
+                #region Screen On
                 // if the top screen is transitioning on
                 if (screen.ScreenState == ScreenState.TransitionOn)
                 {
