@@ -139,7 +139,7 @@ namespace FatSheep.Tests
         {
             GameRun.Inside(content =>
             {
-                Level level = MakeLevel(content, new[] { "pp.....", "pp....." }, new[] { ".......", "......." },
+                Level level = MakeLevel(content, new[] { "ppp....", "ppp...." }, new[] { ".......", "......." },
                     new[] { new Point(0, 0), new Point(4, 0), new Point(6, 1) }, new Point[0]);
                 List<Sheep> sheep = SheepOf(level);
                 Run(level, 1);
