@@ -137,7 +137,7 @@ namespace FatSheepXboxGameLibrary
             // the oldest one.
             effects = new Effect[5];
             effectIndex = 0;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < effects.Length; i++)
             {
                 effects[i] = null;
             }
